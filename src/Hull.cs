@@ -1,0 +1,55 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Counts "patch" triggers touched and completes the task at 18.
+/// </summary>
+public class Hull : MonoBehaviour {
+
+    public List<GameObject> patch;
+    int i;
+    Collider temp;
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.CompareTag("patch"))
+        {
+            // Touching the same patch again counts it again, because nothing checks whether it is
+            // already in the list.
+            temp = col;
+            col.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+            StartCoroutine(wait(col));
+            patch.Add(col.gameObject);
+            i ++;
+            // Uses >= so TaskComplete is called on the 18th touch and again on every touch after
+            // it.
+            if (i >= 18)
+            {
+                GameManager.Instance.TaskComplete();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Hides the patch mesh after 1 s, then stops the particle effect on its first child 1 s after
+    /// that; the first child must have a ParticleSystem.
+    /// </summary>
+    IEnumerator wait (Collider target)
+    {
+        yield return new WaitForSeconds(1f);
+        target.gameObject.GetComponent<MeshRenderer>().enabled = false;
+        yield return new WaitForSeconds(1f);
+        target.gameObject.transform.GetChild(0).GetComponent<ParticleSystem>().Stop();
+
+    }
+}
