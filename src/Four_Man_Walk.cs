@@ -307,9 +307,9 @@ public class Four_Man_Walk : MonoBehaviour
             yield return new WaitForSeconds(0.25f);
         }
         yield return new WaitForSeconds(4f);
-        // The flag is cleared only after about 0.5 s plus the piece waits plus 4 s, and every
-        // coroutine started in that time also calls TaskComplete.
-        GameManager.Instance.TaskComplete();
+        // The flag is cleared only after about 0.5 s plus the piece waits plus 4 s; of the
+        // coroutines started in that time, only the first to get here calls TaskComplete.
+        if (test == true) GameManager.Instance.TaskComplete();
         test = false;
     }
     IEnumerator Castle_2()
@@ -325,7 +325,7 @@ public class Four_Man_Walk : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
         }
         yield return new WaitForSeconds(4f);
-        GameManager.Instance.TaskComplete();
+        if (test_2 == true) GameManager.Instance.TaskComplete();
         test_2 = false;
     }
 
@@ -345,7 +345,7 @@ public class Four_Man_Walk : MonoBehaviour
             yield return new WaitForSeconds(0.7f);
         }
         yield return new WaitForSeconds(5f);
-        GameManager.Instance.TaskComplete();
+        if (test_3 == true) GameManager.Instance.TaskComplete();
         test_3 = false;
     }
 }

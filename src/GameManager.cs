@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
         Instance = this;
     }
 
-    /// <summary>Called again and again by the castle coroutines and Hull: the panel just stays up.</summary>
+    /// <summary>Shows the LevelComplete panel when the level's task is done.</summary>
     public void TaskComplete()
     {
         LevelComplete.SetActive(true);

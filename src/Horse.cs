@@ -238,7 +238,7 @@ public class Horse : MonoBehaviour
 
     /// <summary>
     /// Same stepped assembly as in Four_Man_Walk; play() starts one of these each frame while
-    /// test_2 is true, and each one reports TaskComplete.
+    /// test_2 is true, and the first one to finish reports TaskComplete.
     /// </summary>
     IEnumerator Castle_2()
     {
@@ -251,7 +251,7 @@ public class Horse : MonoBehaviour
             yield return new WaitForSeconds(0.7f);
         }
         yield return new WaitForSeconds(5f);
-        GameManager.Instance.TaskComplete();
+        if (test_2 == true) GameManager.Instance.TaskComplete();
         test_2 = false;
     }
 }

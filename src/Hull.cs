@@ -22,18 +22,14 @@ public class Hull : MonoBehaviour {
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.CompareTag("patch"))
+        if (col.gameObject.CompareTag("patch") && !patch.Contains(col.gameObject))
         {
-            // Touching the same patch again counts it again, because nothing checks whether it is
-            // already in the list.
             temp = col;
             col.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             StartCoroutine(wait(col));
             patch.Add(col.gameObject);
             i ++;
-            // Uses >= so TaskComplete is called on the 18th touch and again on every touch after
-            // it.
-            if (i >= 18)
+            if (i == 18)
             {
                 GameManager.Instance.TaskComplete();
             }

@@ -277,7 +277,7 @@ public class Human_Cart : MonoBehaviour
         }
 
         yield return new WaitForSeconds(4f);
-        GameManager.Instance.TaskComplete();
+        if (test) GameManager.Instance.TaskComplete();
         // test is cleared only after TaskComplete has been called.
         test = false;
     }
@@ -296,7 +296,7 @@ public class Human_Cart : MonoBehaviour
         }
 
         yield return new WaitForSeconds(4f);
-        GameManager.Instance.TaskComplete();
+        if (test_2) GameManager.Instance.TaskComplete();
         test_2 = false;
     }
 

@@ -155,6 +155,7 @@ public class Human_Saw : MonoBehaviour
         {
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
             m2.gameObject.GetComponent<Animator>().Play("Idle_new");
+            gameObject.GetComponent<Rigidbody>().isKinematic = true;
             stop_3 = true;
             run = false;
         }
@@ -166,8 +167,8 @@ public class Human_Saw : MonoBehaviour
 
 
     /// <summary>
-    /// A tree becomes solid and non-kinematic so it can fall. TaskComplete is called whenever the
-    /// count i is 6 or more.
+    /// A tree becomes solid and non-kinematic so it can fall. TaskComplete is called when the
+    /// count i reaches 6.
     /// </summary>
     void OnTriggerEnter(Collider col)
     {
@@ -175,12 +176,11 @@ public class Human_Saw : MonoBehaviour
             {
                 col.gameObject.GetComponent<BoxCollider>().isTrigger = false;
                 col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                // wait() reads temp 0.5 s later, so it acts on the most recent tree stored here.
                 temp = col;
-            StartCoroutine(wait());
+            StartCoroutine(wait(col));
             count.Add(col.gameObject);
             i = i + 1;
-            if (i>= 6)
+            if (i == 6)
             {
                 m1.gameObject.GetComponent<Animator>().Play("Idle_new");
                 m2.gameObject.GetComponent<Animator>().Play("Idle_new");
@@ -195,7 +195,7 @@ public class Human_Saw : MonoBehaviour
     /// Needs the tree to have at least two children. Clearing the tag stops the same tree from
     /// being counted again.
     /// </summary>
-    IEnumerator wait()
+    IEnumerator wait(Collider temp)
     {
         yield return new WaitForSeconds(0.5f);
         temp.gameObject.transform.GetChild(0).gameObject.AddComponent<BoxCollider>();

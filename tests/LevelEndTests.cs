@@ -147,8 +147,15 @@ public class LevelEndTests
         Assert.True(camera.activeSelf);
         Assert.Equal(0, body.velocity.z);
         Assert.False(game.LevelComplete.activeSelf);
-        Play(20);
-        Assert.True(game.LevelComplete.activeSelf);
+        int completed = 0;
+        for (int frame = 0; frame < 20 * 60; frame++)
+        {
+            Play(1 / 60f);
+            if (!game.LevelComplete.activeSelf) continue;
+            completed++;
+            game.LevelComplete.SetActive(false);
+        }
+        Assert.Equal(1, completed);
         Assert.InRange(Misplaced(castle, scattered), 0, 0.01f);
     }
 }

@@ -65,7 +65,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void PatchesFlareThenSettleAndTheEighteenthCompletesTheLevel()
+    public void PatchesFlareThenSettleAndTheEighteenthCompletesTheLevelEachCountedOnce()
     {
         var game = LoadLevel(6);
         var hull = Make("Hull").AddComponent<Hull>();
@@ -74,6 +74,7 @@ public class LevelTests
         {
             var patch = Trigger("patch");
             var sparks = Make("sparks", parent: patch, active: false).AddComponent<ParticleSystem>();
+            Touch(hull.gameObject, patch);
             Touch(hull.gameObject, patch);
             Assert.True(sparks.gameObject.activeSelf);
             Assert.Equal(patched == 18, game.LevelComplete.activeSelf);

@@ -65,6 +65,25 @@ public class SawTests
     }
 
     [Fact]
+    public void TreesCutTogetherEachFall()
+    {
+        LoadLevel(2);
+        var saw = Saw();
+        var trees = new[] { Trigger("tree"), Trigger("tree") };
+        Play(0.1f);
+        foreach (var tree in trees)
+        {
+            Body(tree);
+            Make("trunk", parent: tree);
+            Make("crown", parent: tree);
+            Touch(saw.gameObject, tree);
+        }
+        Play(0.6f);
+        Assert.All(trees, tree => Assert.Equal("Untagged", tree.tag));
+        Assert.All(trees, tree => Assert.NotNull(tree.transform.GetChild(0).GetComponent<BoxCollider>()));
+    }
+
+    [Fact]
     public void OverStopsTheSawDropsWhatItStandsOnAndLosesTheLevel()
     {
         var game = LoadLevel(1);
