@@ -12,16 +12,16 @@ public class Four_Man_Walk : MonoBehaviour
 {
     public GameObject m1, m2, m3, m4, Map;
     /// <summary>
-    /// stop gates forward movement only; stop_all gates every button and is cleared for good once
-    /// any castle trigger is hit.
+    /// can_move gates forward movement only; controls_on gates every button and is cleared for good
+    /// once any castle trigger is hit.
     /// </summary>
-    private bool stop = true, test_3;
+    private bool can_move = true, building_3;
     /// <summary>
     /// Cleared while walking backwards so that turning does not switch the walkers back to the
     /// forward walk animation.
     /// </summary>
     private bool stop_3 = true;
-    private bool stop_all = true;
+    private bool controls_on = true;
     public GameObject cam_lvl_10;
     [Header("Castle Data")]
     public GameObject castlePart;
@@ -46,8 +46,8 @@ public class Four_Man_Walk : MonoBehaviour
     public GameObject Run, Right, Left, Back;
     public GameObject Hud;
 
-    private bool test;
-    private bool test_2, stop_2;
+    private bool building;
+    private bool building_2, stop_2;
     private bool run;
     /// <summary>
     /// Level 4 and level 5 lists are filled only on their own levels, but the level 10 list is
@@ -85,7 +85,7 @@ public class Four_Man_Walk : MonoBehaviour
 
         // Force is scaled by Time.deltaTime, so the push per second stays near 1000 units whatever
         // the frame rate.
-        if (CrossPlatformInputManager.GetButton("move") && stop && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("move") && can_move && controls_on == true)
         {
             m1.gameObject.GetComponent<Animator>().Play("Walk 2");
             m2.gameObject.GetComponent<Animator>().Play("Walk 2");
@@ -94,7 +94,7 @@ public class Four_Man_Walk : MonoBehaviour
             GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * Time.deltaTime * 1000f);
             run = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("move") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("move") && controls_on == true)
         {
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
             m2.gameObject.GetComponent<Animator>().Play("Idle_new");
@@ -115,7 +115,7 @@ public class Four_Man_Walk : MonoBehaviour
 
 
 
-        if (CrossPlatformInputManager.GetButton("right") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("right") && controls_on == true)
         {
             GetComponent<Rigidbody>().AddRelativeTorque(0, 10, 0);
             if (stop_3 == true)
@@ -126,7 +126,7 @@ public class Four_Man_Walk : MonoBehaviour
                 m4.gameObject.GetComponent<Animator>().Play("Walk 2");
             }
         }
-        else if (CrossPlatformInputManager.GetButtonUp("right") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("right") && controls_on == true)
         {
             if (run == true)
             {
@@ -144,7 +144,7 @@ public class Four_Man_Walk : MonoBehaviour
             }
 
         }
-        if (CrossPlatformInputManager.GetButton("left") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("left") && controls_on == true)
         {
             if (stop_3 == true)
             {
@@ -155,7 +155,7 @@ public class Four_Man_Walk : MonoBehaviour
             }
             GetComponent<Rigidbody>().AddRelativeTorque(0, -10, 0);
         }
-        else if (CrossPlatformInputManager.GetButtonUp("left") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("left") && controls_on == true)
         {
             if (run == true)
             {
@@ -172,7 +172,7 @@ public class Four_Man_Walk : MonoBehaviour
                 m4.gameObject.GetComponent<Animator>().Play("Idle_new");
             }
         }
-        if (CrossPlatformInputManager.GetButton("back") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("back") && controls_on == true)
         {
             m1.gameObject.GetComponent<Animator>().Play("walk_back");
             m2.gameObject.GetComponent<Animator>().Play("walk_back");
@@ -182,7 +182,7 @@ public class Four_Man_Walk : MonoBehaviour
             stop_3 = false;
             run = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("back") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("back") && controls_on == true)
         {
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
             m2.gameObject.GetComponent<Animator>().Play("Idle_new");
@@ -191,7 +191,7 @@ public class Four_Man_Walk : MonoBehaviour
             stop_3 = true;
             run = false;
         }
-        // Runs every frame, so while a test flag stays true a fresh castle coroutine is started
+        // Runs every frame, so while a building flag stays true a fresh castle coroutine is started
         // each frame until the first one clears the flag.
         play();
     }
@@ -199,17 +199,17 @@ public class Four_Man_Walk : MonoBehaviour
     void play()
     {
 
-        if (test == true)
+        if (building == true)
         {
             StartCoroutine(Castle());
         }
 
-        if (test_2 == true)
+        if (building_2 == true)
         {
             StartCoroutine(Castle_2());
         }
 
-        if (test_3 == true)
+        if (building_3 == true)
         {
             StartCoroutine(Castle_3());
         }
@@ -232,11 +232,11 @@ public class Four_Man_Walk : MonoBehaviour
 
         if (col.gameObject.CompareTag("castle"))
         {
-            test = true;
+            building = true;
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             GSF_GameController.Instance.CollisionEnter.Invoke();
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
@@ -245,42 +245,42 @@ public class Four_Man_Walk : MonoBehaviour
             m4.gameObject.GetComponent<Animator>().Play("Idle_new");
             // Cleared last, so no button press can move or re-animate the group after the castle
             // is reached.
-            stop_all = false;
+            controls_on = false;
         }
 
         if (col.gameObject.CompareTag("castle_2"))
         {
-            test_2 = true;
+            building_2 = true;
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
 
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             GSF_GameController.Instance.CollisionEnter.Invoke();
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
             m2.gameObject.GetComponent<Animator>().Play("Idle_new");
             m3.gameObject.GetComponent<Animator>().Play("Idle_new");
             m4.gameObject.GetComponent<Animator>().Play("Idle_new");
-            stop_all = false;
+            controls_on = false;
         }
 
         if (col.gameObject.CompareTag("castle_3"))
         {
-            test_3 = true;
+            building_3 = true;
             cam_lvl_10.SetActive(true);
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
 
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             GSF_GameController.Instance.CollisionEnter.Invoke();
             m1.gameObject.GetComponent<Animator>().Play("Idle_new");
             m2.gameObject.GetComponent<Animator>().Play("Idle_new");
             m3.gameObject.GetComponent<Animator>().Play("Idle_new");
             m4.gameObject.GetComponent<Animator>().Play("Idle_new");
-            stop_all = false;
+            controls_on = false;
         }
 
 
@@ -309,8 +309,8 @@ public class Four_Man_Walk : MonoBehaviour
         yield return new WaitForSeconds(4f);
         // The flag is cleared only after about 0.5 s plus the piece waits plus 4 s; of the
         // coroutines started in that time, only the first to get here calls TaskComplete.
-        if (test == true) GameManager.Instance.TaskComplete();
-        test = false;
+        if (building == true) GameManager.Instance.TaskComplete();
+        building = false;
     }
     IEnumerator Castle_2()
     {
@@ -325,8 +325,8 @@ public class Four_Man_Walk : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
         }
         yield return new WaitForSeconds(4f);
-        if (test_2 == true) GameManager.Instance.TaskComplete();
-        test_2 = false;
+        if (building_2 == true) GameManager.Instance.TaskComplete();
+        building_2 = false;
     }
 
 
@@ -345,7 +345,7 @@ public class Four_Man_Walk : MonoBehaviour
             yield return new WaitForSeconds(0.7f);
         }
         yield return new WaitForSeconds(5f);
-        if (test_3 == true) GameManager.Instance.TaskComplete();
-        test_3 = false;
+        if (building_3 == true) GameManager.Instance.TaskComplete();
+        building_3 = false;
     }
 }

@@ -13,9 +13,9 @@ public class Horse : MonoBehaviour
 
     public GameObject bull, w1, w2;
     private Rigidbody rg;
-    private bool stop = true;
+    private bool can_move = true;
     private bool stop_3 = true;
-    private bool stop_all = true;
+    private bool controls_on = true;
 
     [Header("Horse_Cart")]
     public GameObject block, block_2, block_3, block_4;
@@ -24,7 +24,7 @@ public class Horse : MonoBehaviour
     public GameObject part;
     public List<Transform> part_detail;
     public GameObject part_org;
-    private bool test_2, stop_2;
+    private bool building_2, stop_2;
     public GameObject cam_lvl_9;
     public GameObject Run, Right, Left, Back;
     public GameObject c_block, c_block_2, Map;
@@ -46,7 +46,7 @@ public class Horse : MonoBehaviour
     void Update()
     {
         // Wheels spin only while a movement button is held and stop on its release.
-        if (CrossPlatformInputManager.GetButton("move") && stop && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("move") && can_move && controls_on == true)
         {
             bull.gameObject.GetComponent<Animator>().Play("Horse_Walk");
             GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * Time.deltaTime * 1000f);
@@ -54,7 +54,7 @@ public class Horse : MonoBehaviour
             w2.gameObject.GetComponent<ObjectRotator>().enabled = true;
             run = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("move") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("move") && controls_on == true)
         {
             bull.gameObject.GetComponent<Animator>().Play("Horse_Idle");
             w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
@@ -69,7 +69,7 @@ public class Horse : MonoBehaviour
 
 
 
-        if (CrossPlatformInputManager.GetButton("right") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("right") && controls_on == true)
         {
             if (stop_3 == true)
             {
@@ -81,7 +81,7 @@ public class Horse : MonoBehaviour
             w1.gameObject.GetComponent<ObjectRotator>().enabled = true;
             w2.gameObject.GetComponent<ObjectRotator>().enabled = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("right") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("right") && controls_on == true)
         {
             if (run == true)
             {
@@ -94,7 +94,7 @@ public class Horse : MonoBehaviour
             w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
             w2.gameObject.GetComponent<ObjectRotator>().enabled = false;
         }
-        if (CrossPlatformInputManager.GetButton("left") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("left") && controls_on == true)
         {
             if (stop_3 == true)
             {
@@ -104,7 +104,7 @@ public class Horse : MonoBehaviour
             w1.gameObject.GetComponent<ObjectRotator>().enabled = true;
             w2.gameObject.GetComponent<ObjectRotator>().enabled = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("left") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("left") && controls_on == true)
         {
             if (run == true)
             {
@@ -117,7 +117,7 @@ public class Horse : MonoBehaviour
             w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
             w2.gameObject.GetComponent<ObjectRotator>().enabled = false;
         }
-        if (CrossPlatformInputManager.GetButton("back") && stop_all == true)
+        if (CrossPlatformInputManager.GetButton("back") && controls_on == true)
         {
             bull.gameObject.GetComponent<Animator>().Play("Horse_Walk_2");
             GetComponent<Rigidbody>().AddRelativeForce(-Vector3.forward * Time.deltaTime * 1000f);
@@ -126,7 +126,7 @@ public class Horse : MonoBehaviour
             stop_3 = false;
             run = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("back") && stop_all == true)
+        else if (CrossPlatformInputManager.GetButtonUp("back") && controls_on == true)
         {
             bull.gameObject.GetComponent<Animator>().Play("Horse_Idle");
             w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
@@ -167,15 +167,15 @@ public class Horse : MonoBehaviour
         // Update.
         if (col.gameObject.CompareTag("castle_2"))
         {
-            test_2 = true;
+            building_2 = true;
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
             cam_lvl_9.SetActive(true);
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             GSF_GameController.Instance.CollisionEnter.Invoke();
-            stop_all = false;
+            controls_on = false;
         }
 
         // Buttons are disabled during the fade and re-enabled in wait_2 before the task is
@@ -227,7 +227,7 @@ public class Horse : MonoBehaviour
     void play()
     {
 
-        if (test_2 == true)
+        if (building_2 == true)
         {
             StartCoroutine(Castle_2());
         }
@@ -238,7 +238,7 @@ public class Horse : MonoBehaviour
 
     /// <summary>
     /// Same stepped assembly as in Four_Man_Walk; play() starts one of these each frame while
-    /// test_2 is true, and the first one to finish reports TaskComplete.
+    /// building_2 is true, and the first one to finish reports TaskComplete.
     /// </summary>
     IEnumerator Castle_2()
     {
@@ -251,7 +251,7 @@ public class Horse : MonoBehaviour
             yield return new WaitForSeconds(0.7f);
         }
         yield return new WaitForSeconds(5f);
-        if (test_2 == true) GameManager.Instance.TaskComplete();
-        test_2 = false;
+        if (building_2 == true) GameManager.Instance.TaskComplete();
+        building_2 = false;
     }
 }

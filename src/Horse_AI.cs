@@ -2,18 +2,18 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the AI cart animations each frame; the horse part runs only on levels 2 and 9, and the
-/// wheeled run part always runs while check_3 is true.
+/// wheeled run part runs on every level, since running is never cleared.
 /// </summary>
 public class Horse_AI : MonoBehaviour
 {
 
-    private bool check_2;
+    private bool parked;
     public GameObject w1, w2;
     [Header("Elephant_Cart")]
     public GameObject w_1, w_2, w_3, w_4;
     private bool check_4;
     [Header("Horse_Cart")]
-    private bool check = true, check_3 = true;
+    private bool walking = true, running = true;
 
     void Start()
     {
@@ -24,7 +24,7 @@ public class Horse_AI : MonoBehaviour
     {
         if (GameManager.Instance.CurrentLevel == 2 || GameManager.Instance.CurrentLevel == 9)
         {
-            if (check == true)
+            if (walking == true)
             {
                 gameObject.GetComponent<Animator>().Play("Horse_Walk");
                 w1.gameObject.GetComponent<ObjectRotator>().enabled = true;
@@ -32,7 +32,7 @@ public class Horse_AI : MonoBehaviour
             }
 
 
-            if (check_2 == true)
+            if (parked == true)
             {
                 gameObject.GetComponent<Animator>().Play("Horse_Idle");
                 w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
@@ -41,7 +41,7 @@ public class Horse_AI : MonoBehaviour
         }
 
         // w_1 to w_4 must be assigned on every level, since this branch does not check the level.
-        if (check_3 == true)
+        if (running == true)
         {
             gameObject.GetComponent<Animator>().Play("Run");
             w_1.gameObject.GetComponent<ObjectRotator>().enabled = true;
@@ -53,13 +53,13 @@ public class Horse_AI : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        // Stops the spline follower at the park trigger and swaps to idle; check is cleared so the
-        // walk branch no longer overrides the idle pose.
+        // Stops the spline follower at the park trigger and swaps to idle; walking is cleared so
+        // the walk branch no longer overrides the idle pose.
         if (col.gameObject.CompareTag("park"))
         {
             gameObject.GetComponent<SWS.splineMove>().Pause(0f);
-            check = false;
-            check_2 = true;
+            walking = false;
+            parked = true;
 
         }
     }

@@ -13,8 +13,8 @@ public class Human_Cart : MonoBehaviour
 {
     public GameObject w1;
     public GameObject w2;
-    bool test;
-    bool stop = true;
+    bool building;
+    bool can_move = true;
     /// <summary>
     /// Held false while "back" is down, so the turn handlers don't replace the "back" animation
     /// with "grinding".
@@ -40,7 +40,7 @@ public class Human_Cart : MonoBehaviour
     public GameObject part;
     public List<Transform> part_detail;
     public GameObject part_org;
-    bool test_2;
+    bool building_2;
     public GameObject cam_lvl_8;
     public GameObject c_block, c_block_2;
 
@@ -48,7 +48,7 @@ public class Human_Cart : MonoBehaviour
     /// Once false, all button handling in Update is skipped. Only the castle triggers set it, and
     /// nothing here sets it back to true.
     /// </summary>
-    bool stop_all = true;
+    bool controls_on = true;
 
     public GameObject Map;
 
@@ -81,7 +81,7 @@ public class Human_Cart : MonoBehaviour
     void Update()
     {
 
-        if (CrossPlatformInputManager.GetButton("move") && stop && stop_all)
+        if (CrossPlatformInputManager.GetButton("move") && can_move && controls_on)
         {
             gameObject.GetComponent<Animator>().Play("grinding");
             // The force is scaled by deltaTime. At 60 fps, one frame pushes 1000 × 0.0167 ≈ 16.7
@@ -91,7 +91,7 @@ public class Human_Cart : MonoBehaviour
             w2.gameObject.GetComponent<ObjectRotator>().enabled = true;
             run = true;
         }
-        else if(CrossPlatformInputManager.GetButtonUp("move") && stop_all)
+        else if(CrossPlatformInputManager.GetButtonUp("move") && controls_on)
         {
           gameObject.GetComponent<Animator>().Play("Idle_new");
             w1.gameObject.GetComponent<ObjectRotator>().enabled = false;
@@ -107,7 +107,7 @@ public class Human_Cart : MonoBehaviour
         }
         
 
-        if (CrossPlatformInputManager.GetButton("right") && stop_all )
+        if (CrossPlatformInputManager.GetButton("right") && controls_on )
         {
             if (stop_3)
             {
@@ -117,7 +117,7 @@ public class Human_Cart : MonoBehaviour
             // rate.
             transform.GetComponent<Rigidbody>().AddRelativeTorque(0,8,0);
         }
-        else if (CrossPlatformInputManager.GetButtonUp("right") && stop_all)
+        else if (CrossPlatformInputManager.GetButtonUp("right") && controls_on)
         {
             // When a turn button is released, go back to the drive animation if the cart is still
             // moving, otherwise to idle.
@@ -132,7 +132,7 @@ public class Human_Cart : MonoBehaviour
 
         }
 
-        if (CrossPlatformInputManager.GetButton("left") && stop_all)
+        if (CrossPlatformInputManager.GetButton("left") && controls_on)
         {
             if (stop_3)
             {
@@ -141,7 +141,7 @@ public class Human_Cart : MonoBehaviour
             transform.GetComponent<Rigidbody>().AddRelativeTorque(0, -8, 0);
 
         }
-        else if (CrossPlatformInputManager.GetButtonUp("left") && stop_all)
+        else if (CrossPlatformInputManager.GetButtonUp("left") && controls_on)
         {
             if (run)
             {
@@ -154,7 +154,7 @@ public class Human_Cart : MonoBehaviour
 
         }
 
-        if (CrossPlatformInputManager.GetButton("back") && stop_all)
+        if (CrossPlatformInputManager.GetButton("back") && controls_on)
         {
             gameObject.GetComponent<Animator>().Play("back");
             transform.GetComponent<Rigidbody>().AddRelativeForce(-Vector3.forward * Time.deltaTime * 1000);
@@ -163,7 +163,7 @@ public class Human_Cart : MonoBehaviour
             stop_3 = false;
             run = true;
         }
-        else if (CrossPlatformInputManager.GetButtonUp("back") && stop_all)
+        else if (CrossPlatformInputManager.GetButtonUp("back") && controls_on)
         {
             gameObject.GetComponent<Animator>().Play("Idle_new");
             run = false;
@@ -178,11 +178,11 @@ public class Human_Cart : MonoBehaviour
 
     void play()
     {
-        if (test)
+        if (building)
         {
             StartCoroutine(Castle());
         }
-        if (test_2)
+        if (building_2)
         {
             StartCoroutine(Castle_2());
         }
@@ -220,31 +220,31 @@ public class Human_Cart : MonoBehaviour
         {
             // Hides the marker, switches to cam_All, hides the map and locks input. play() then
             // starts the rebuild.
-            test = true;
+            building = true;
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
             cam_All.SetActive(true);
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             GSF_GameController.Instance.CollisionEnter.Invoke();
             gameObject.GetComponent<Animator>().Play("Idle_new");
-            stop_all = false;
+            controls_on = false;
 
         }
 
         if (col.gameObject.CompareTag("castle_2"))
         {
-            test_2 = true;
+            building_2 = true;
             col.gameObject.GetComponent<MeshRenderer>().enabled = false;
             col.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
             cam_lvl_8.SetActive(true);
             Map.SetActive(false);
-            stop = false;
+            can_move = false;
             stop_2 = true;
             gameObject.GetComponent<Animator>().Play("Idle_new");
             GSF_GameController.Instance.CollisionEnter.Invoke();
-            stop_all = false;
+            controls_on = false;
 
         }
 
@@ -277,9 +277,9 @@ public class Human_Cart : MonoBehaviour
         }
 
         yield return new WaitForSeconds(4f);
-        if (test) GameManager.Instance.TaskComplete();
-        // test is cleared only after TaskComplete has been called.
-        test = false;
+        if (building) GameManager.Instance.TaskComplete();
+        // building is cleared only after TaskComplete has been called.
+        building = false;
     }
 
     IEnumerator Castle_2()
@@ -296,8 +296,8 @@ public class Human_Cart : MonoBehaviour
         }
 
         yield return new WaitForSeconds(4f);
-        if (test_2) GameManager.Instance.TaskComplete();
-        test_2 = false;
+        if (building_2) GameManager.Instance.TaskComplete();
+        building_2 = false;
     }
 
 
