@@ -9,7 +9,6 @@ public class Hull : MonoBehaviour {
 
     public List<GameObject> patch;
     int i;
-    Collider temp;
 	// Use this for initialization
 	void Start () {
 		
@@ -24,7 +23,6 @@ public class Hull : MonoBehaviour {
     {
         if (col.gameObject.CompareTag("patch") && !patch.Contains(col.gameObject))
         {
-            temp = col;
             col.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             StartCoroutine(wait(col));
             patch.Add(col.gameObject);

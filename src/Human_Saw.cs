@@ -162,7 +162,6 @@ public class Human_Saw : MonoBehaviour
     }
 
 
-    Collider temp;
     Rigidbody rg;
 
 
@@ -176,7 +175,6 @@ public class Human_Saw : MonoBehaviour
             {
                 col.gameObject.GetComponent<BoxCollider>().isTrigger = false;
                 col.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                temp = col;
             StartCoroutine(wait(col));
             count.Add(col.gameObject);
             i = i + 1;
